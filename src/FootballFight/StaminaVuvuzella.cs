@@ -1,0 +1,14 @@
+using UnityEngine;
+
+
+namespace FootballFight
+{
+    /// <summary>
+    /// Adds nothing to the Vuvuzella base and uses its shared constants.
+    /// </summary>
+    public class StaminaVuvuzella : Vuvuzella
+    {
+
+
+    }
+}

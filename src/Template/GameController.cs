@@ -1,0 +1,40 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Template
+{
+	public class GameController : SceneController 
+	{	
+		[SerializeField]
+		private Button NextButton;
+		[SerializeField]
+		private Button BackButton;
+	
+		/// <summary>
+		/// Only assigns Back here; the Next button is never wired in this method.
+		/// </summary>
+		public override void Navigation()
+		{
+			Back = BackButton;
+		}
+
+		public string NextScene()
+		{
+			return this.SceneNavigation.NextScene;
+		}
+
+		public string BackScene()
+		{
+			return this.SceneNavigation.PreviousScene;
+		}
+
+		/// <summary>
+		/// Hides the protected base method so that other scripts can add navigation.
+		/// </summary>
+		public new void AddNavigation(Button button, string scene, bool async = false, Action action = null)
+		{
+			base.AddNavigation(button, scene, async, action);
+		}
+	}
+}

@@ -1,0 +1,11 @@
+namespace Template
+{
+	/// <summary>
+	/// Supplies the scene names for moving forward and back.
+	/// </summary>
+	public interface ISceneNavigation
+	{
+		string NextScene { get; }
+		string PreviousScene { get; }
+	}
+}
