@@ -12,11 +12,13 @@ namespace Template
 		private Button BackButton;
 	
 		/// <summary>
-		/// Only assigns Back here; the Next button is never wired in this method.
+		/// Next loads the next scene and Back the previous one.
 		/// </summary>
 		public override void Navigation()
 		{
 			Back = BackButton;
+			AddNavigation(NextButton, this.SceneNavigation.NextScene);
+			AddNavigation(Back, this.SceneNavigation.PreviousScene);
 		}
 
 		public string NextScene()

@@ -1,0 +1,12 @@
+namespace Template
+{
+	/// <summary>
+	/// A level that can be played.
+	/// </summary>
+	public class Avaliable : LevelState
+	{
+		public Avaliable() : base(true)
+		{
+		}
+	}
+}
