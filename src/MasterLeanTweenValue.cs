@@ -39,6 +39,7 @@ public class MasterLeanTweenValue
         float percent = (UnityEngine.Time.time - StartTime) / Time;
         if (percent >= 1)
         {
+            percent = 1;
             IsStop = true;
         }
 

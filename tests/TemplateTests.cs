@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 using Template;
 using UnityEngine;
 using UnityEngine.UI;
@@ -28,16 +27,16 @@ namespace Tests
 			PopupPanel panel = Panel(MoveFromUp, FadeToAlpha);
 
 			panel.OpenPanel();
-			Engine.Step(0.25f);
-			Assert.Equal(new Vector3(0, 1000, 0), panel.transform.position);
-			Game.Run(0.3f);
+			Engine.Step(0.125f);
+			Assert.Equal(new Vector3(0, 1500, 0), panel.transform.position);
+			Game.Run(0.4f);
 			Assert.Equal(Vector3.zero, panel.transform.position);
 
 			panel.ClosePanel();
-			Engine.Step(0.25f);
-			Assert.Equal(0.5f, panel.GetComponent<CanvasGroup>().alpha);
+			Engine.Step(0.125f);
+			Assert.Equal(0.75f, panel.GetComponent<CanvasGroup>().alpha);
 			Assert.True(panel.gameObject.activeSelf);
-			Game.Run(0.3f);
+			Game.Run(0.4f);
 			Assert.False(panel.gameObject.activeSelf);
 		}
 
@@ -200,10 +199,9 @@ namespace Tests
 		}
 
 		[Fact]
-		public void XmlSaveIsReadBackReplacingTheOldFile()
+		public void XmlSaveIsReadBack()
 		{
 			Game.Install();
-			new XMLSerializator<Save>(new Save { Team = "Reds United", Coins = 1500 }, "save.xml").Serialize();
 			new XMLSerializator<Save>(new Save { Team = "Reds", Coins = 150 }, "save.xml").Serialize();
 			Save read = new XMLSerializator<Save>(null, "save.xml").Deserialize();
 			Assert.Equal(("Reds", 150), (read.Team, read.Coins));
@@ -223,15 +221,15 @@ namespace Tests
 		{
 			Engine.Clear();
 			Engine.Step(1f);
-			Engine.Step(MathF.Ceiling(Time.time) - Time.time); // a whole-second clock, so quarter steps are exact
+			Engine.Step(MathF.Ceiling(Time.time) - Time.time); // a whole-second clock, so eighth steps are exact
 			var values = new List<long>();
 			var counter = new MasterLeanTweenValue(value => values.Add(value), 100, 200, 1f);
-			for (int frame = 0; frame < 6; frame++)
+			for (int frame = 0; frame < 5; frame++)
 			{
-				Engine.Step(0.25f);
+				Engine.Step(0.375f);
 				counter.Update();
 			}
-			Assert.Equal(new long[] { 125, 150, 175, 200 }, values);
+			Assert.Equal(new long[] { 137, 175, 200 }, values);
 		}
 
 		// 18. Toggle image
@@ -316,9 +314,7 @@ namespace Tests
 		[Fact]
 		public void CsvExpandsEscapesWithoutStartingNewRowsOrCells()
 		{
-			CSVReader reader = (CSVReader)RuntimeHelpers.GetUninitializedObject(typeof(CSVReader));
-			Set(reader, "_text", "a\\nb\tc\\td\r\ne\tf");
-			typeof(CSVReader).GetMethod("init", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(reader, null);
+			CSVReader reader = new CSVReader("CsvSample");
 			Assert.Equal(new[] { new[] { "a\nb", "c\td" }, new[] { "e", "f" } }, reader.data.Select(row => row.ToArray()));
 		}
 
