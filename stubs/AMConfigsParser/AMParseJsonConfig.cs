@@ -4,22 +4,22 @@ using UnityEngine;
 
 namespace AMConfigsParser
 {
-    [Serializable]
-    public class AMBuildParams
-    {
-        public bool unlock;
-        public bool hasBanner;
-        public string payment;
-        public string bundle;
-        public string platform;
-    }
+	[Serializable]
+	public class AMBuildParams
+	{
+		public bool unlock;
+		public bool hasBanner;
+		public string payment;
+		public string bundle;
+		public string platform;
+	}
 
-    public static class AMParseJsonConfig
-    {
-        public static AMBuildParams GetAMBuildParams()
-        {
-            TextAsset json = Resources.Load<TextAsset>("AMBuildParams");
-            return JsonUtility.FromJson<AMBuildParams>(json.text);
-        }
-    }
+	public static class AMParseJsonConfig
+	{
+		public static AMBuildParams GetAMBuildParams()
+		{
+			TextAsset json = Resources.Load<TextAsset>("AMBuildParams");
+			return JsonUtility.FromJson<AMBuildParams>(json.text);
+		}
+	}
 }

@@ -3,33 +3,33 @@ using UnityEngine;
 
 namespace Anima2D
 {
-    /// <summary>
-    /// A sprite cut into a mesh, loaded as an asset.
-    /// </summary>
-    public class SpriteMesh : UnityEngine.Object
-    {
-    }
+	/// <summary>
+	/// A sprite cut into a mesh, loaded as an asset.
+	/// </summary>
+	public class SpriteMesh : UnityEngine.Object
+	{
+	}
 
-    /// <summary>
-    /// Draws a SpriteMesh in the given sorting order.
-    /// </summary>
-    public class SpriteMeshInstance : MonoBehaviour
-    {
-        [SerializeField]
-        private SpriteMesh m_SpriteMesh;
-        [SerializeField]
-        private int m_SortingOrder;
+	/// <summary>
+	/// Draws a SpriteMesh in the given sorting order.
+	/// </summary>
+	public class SpriteMeshInstance : MonoBehaviour
+	{
+		[SerializeField]
+		private SpriteMesh m_SpriteMesh;
+		[SerializeField]
+		private int m_SortingOrder;
 
-        public SpriteMesh spriteMesh
-        {
-            get { return m_SpriteMesh; }
-            set { m_SpriteMesh = value; }
-        }
+		public SpriteMesh spriteMesh
+		{
+			get { return m_SpriteMesh; }
+			set { m_SpriteMesh = value; }
+		}
 
-        public int sortingOrder
-        {
-            get { return m_SortingOrder; }
-            set { m_SortingOrder = value; }
-        }
-    }
+		public int sortingOrder
+		{
+			get { return m_SortingOrder; }
+			set { m_SortingOrder = value; }
+		}
+	}
 }

@@ -28,11 +28,6 @@ namespace UnityEngine
 		{
 			return new Vector2(v.x, v.y);
 		}
-
-		public override string ToString()
-		{
-			return "(" + x + ", " + y + ")";
-		}
 	}
 
 	public struct Vector3
@@ -95,11 +90,6 @@ namespace UnityEngine
 			if (distance <= maxDistanceDelta || distance == 0) return target;
 			return current + toTarget * (maxDistanceDelta / distance);
 		}
-
-		public override string ToString()
-		{
-			return "(" + x + ", " + y + ", " + z + ")";
-		}
 	}
 
 	public struct Quaternion
@@ -128,11 +118,6 @@ namespace UnityEngine
 		public static Color white
 		{
 			get { return new Color(1, 1, 1, 1); }
-		}
-
-		public override string ToString()
-		{
-			return "RGBA(" + r.ToString("0.000") + ", " + g.ToString("0.000") + ", " + b.ToString("0.000") + ", " + a.ToString("0.000") + ")";
 		}
 	}
 
