@@ -65,11 +65,14 @@ namespace UnityEngine
 		{
 			get
 			{
-				if (dataPath == null) dataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "FootballFight");
-				Directory.CreateDirectory(dataPath);
+				if (dataPath == null) persistentDataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "FootballFight");
 				return dataPath;
 			}
-			set { dataPath = value; }
+			set
+			{
+				dataPath = value;
+				Directory.CreateDirectory(dataPath);
+			}
 		}
 
 		public static SystemLanguage systemLanguage
