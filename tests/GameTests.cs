@@ -141,6 +141,19 @@ namespace Tests
 		}
 
 		[Fact]
+		public void ShopWorksOnASecondVisitToTheTeamScreen()
+		{
+			PickTeam(0);
+			Game.Click("Back");
+			Game.Click("Play");
+			Game.Click("Shop");
+			Assert.True(Game.IsOpen("ShopPopup"));
+
+			Game.Click("RemoveAds");
+			Assert.True(Game.IsOpen("PurchaseFailedPopup"));
+		}
+
+		[Fact]
 		public void BoughtNoAdsHidesTheNoAdsButtons()
 		{
 			PickTeam(0);

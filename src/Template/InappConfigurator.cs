@@ -1,9 +1,10 @@
 /*
- * Registers the store service as a singleton, hooks its events to popup panels and profile
- * changes, and starts billing, all once per app run. The shop screen resolves the same instance
- * later, so this Awake has to run before that screen's Start. Handlers are attached before
- * InitBiller so that events raised during initialization still reach them. A one-time purchase
- * turns off the banner and writes the profile flag that the shop screen reads.
+ * Registers the store service as a singleton and starts billing once per app run; every copy wires
+ * its own scene's shop button and hooks the store's events to its own popup panels and profile
+ * changes until it is destroyed. The shop screen resolves the same instance later, so this Awake
+ * has to run before that screen's Start. Handlers are attached before InitBiller so that events
+ * raised during initialization still reach them. A one-time purchase turns off the banner and
+ * writes the profile flag that the shop screen reads.
  */
 using UnityEngine;
 using UnityEngine.UI;
@@ -15,8 +16,8 @@ namespace Template
     public class InappConfigurator : MonoBehaviour
     {
         /// <summary>
-        /// Static, so it survives scene reloads; a later copy of this component returns early and
-        /// never wires its own buttons or panels.
+        /// Static, so it survives scene reloads; a later copy of this component neither registers
+        /// the store service again nor restarts billing.
         /// </summary>
         static bool InitOnlyOnes;
 
@@ -30,12 +31,12 @@ namespace Template
 
         void Awake()
         {
-            if (InitOnlyOnes) return;
+            bool firstRun = !InitOnlyOnes;
             InitOnlyOnes = true;
 
             // Registration must come before Resolve, or there would be no singleton to return here
             // or to the shop screen.
-            SimpleIoC.Instance.RegisterSingleton<UnityIAPShop>();
+            if (firstRun) SimpleIoC.Instance.RegisterSingleton<UnityIAPShop>();
             Inapp = SimpleIoC.Instance.Resolve<UnityIAPShop>();
 
             //Открываем магазин
@@ -55,9 +56,19 @@ namespace Template
             Inapp.PurchaseConsumbleComplete += OnConsumblePurchase;
             Inapp.PurchaseNonConsumbleComplete += OnNonConsumblePurchase;
 
-            Inapp.InitBiller();
+            if (firstRun) Inapp.InitBiller();
 
             AdConfigurator.NoInternet += OpenNoInternetPanel;
+        }
+
+        void OnDestroy()
+        {
+            Inapp.NoInternet -= OpenNoInternetPanel;
+            Inapp.PurchaseFailed -= OpenPurchaseFailedPanel;
+            Inapp.OpenShopPanel -= OpenShopPopup;
+            Inapp.PurchaseConsumbleComplete -= OnConsumblePurchase;
+            Inapp.PurchaseNonConsumbleComplete -= OnNonConsumblePurchase;
+            AdConfigurator.NoInternet -= OpenNoInternetPanel;
         }
 
         /// <summary>
