@@ -57,7 +57,7 @@ public class DragNDropObject : MonoBehaviour, IBeginDragHandler, IDragHandler, I
     #region IBeginDragHandler implementation
     public void OnBeginDrag(PointerEventData eventData) {
         draggingObject = gameObject;
-        currentPlaceholder = transform.parent.GetComponent<DragNDropPlaceholder>();
+        currentPlaceholder = transform.parent != null ? transform.parent.GetComponent<DragNDropPlaceholder>() : null;
         initScale = transform.localScale;
         
         if (currentPlaceholder != null) {
@@ -66,7 +66,7 @@ public class DragNDropObject : MonoBehaviour, IBeginDragHandler, IDragHandler, I
             transform.SetParent(transform.root, true);
         }
 
-        if (bc) {
+        if (bc && transform.parent != null) {
             tempV3 = transform.localScale;
 			// Divides by the new parent's world scale: local scale 1 under a lossyScale of 2
 			// becomes 0.5.

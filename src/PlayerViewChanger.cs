@@ -189,9 +189,8 @@ public class PlayerViewChanger : MonoBehaviour
 
         if (CurrentPlayerIndex != 0)
         {
-            // The slot index is taken from PlayerViews[0], not from a switch, so it is only
-            // correct when that view sits in the same order as the switches.
-            parentIndex = PlayerViews[0].GetComponent<RectTransform>().GetSiblingIndex();
+            // The returning switch takes switch 0's slot in the team panel.
+            parentIndex = PlayerSwitches[0].GetComponent<RectTransform>().GetSiblingIndex();
             PlayerSwitches[CurrentPlayerIndex].GetComponent<RectTransform>().SetParent(TeamPanel, false);
             PlayerSwitches[CurrentPlayerIndex].GetComponent<RectTransform>().SetSiblingIndex(parentIndex);
 

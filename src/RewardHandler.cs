@@ -57,6 +57,7 @@ public class RewardHandler : MonoBehaviour
     void OnDestroy ()
     {
         AMEvents.Ad.RewardedVideo.Success -= HandleRewardCall;
+        SimpleIoC.Instance.Resolve<UnityIAPShop>().PurchaseNonConsumbleComplete -= HandleRemoveAdsBuy;
     }
 
     void Update()

@@ -288,6 +288,26 @@ namespace Tests
 		}
 
 		[Fact]
+		public void AFighterWhoseTargetDiesLeavesTheBodiesItStillTouches()
+		{
+			Rematch(1);
+			Player my0 = Game.Find<Player>("My Player 0"), my1 = Game.Find<Player>("My Player 1");
+			Player enemy0 = Game.Find<Player>("Enemy Player 0"), enemy1 = Game.Find<Player>("Enemy Player 1");
+			foreach (Player p in Object.FindObjectsOfType<Player>()) p.transform.position = new Vector3(p.Team is MyTeam ? -500 : 500, 50, 0);
+			// Enemy 0 fights my fighter 0 and also touches my fighter 1, whom enemy 1 kills first.
+			my0.transform.position = new Vector3(0, 0, 0);
+			enemy0.transform.position = new Vector3(1, 0, 0);
+			my1.transform.position = new Vector3(2.5f, 0, 0);
+			enemy1.transform.position = new Vector3(4, 0, 0);
+			my1.CurrentHealth = 1;
+			enemy0.CurrentHealth = enemy1.CurrentHealth = 1000;
+
+			Game.Run(10);
+			Assert.IsType<DeadState>(my0.State);
+			Assert.Equal(-1, my1.CurrentHealth);
+		}
+
+		[Fact]
 		public void HornBoostsMyFightersForTenSecondsAndGreysItsButton()
 		{
 			Rematch(0);
@@ -313,7 +333,7 @@ namespace Tests
 			Assert.All(MyFighters(), p => Assert.Equal(12.5f, p.MaxHealth));
 
 			Assert.DoesNotContain("[sound] vuvusta", Game.Logged(() => Game.Find<Button>("HornStamina").onClick.Invoke()));
-			Assert.All(MyFighters(), p => Assert.Equal(10, p.MaxHealth));
+			Assert.All(MyFighters(), p => Assert.Equal(12.5f, p.MaxHealth));
 		}
 
 		[Fact]

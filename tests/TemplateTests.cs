@@ -95,6 +95,8 @@ namespace Tests
 			Engine.Clear();
 			Sound fall = NewSound("fall");
 			Assert.Same(fall, Sound.Get("fall"));
+			UnityEngine.Object.Destroy(NewSound("fall").gameObject);
+			Assert.Same(fall, Sound.Get("fall"));
 		}
 
 		[Fact]
@@ -190,6 +192,21 @@ namespace Tests
 			Assert.False(completed);
 		}
 
+		[Fact]
+		public void DraggedWorldSpriteWithNoParentStaysWhereLetGo()
+		{
+			Engine.Clear();
+			new GameObject("Camera", typeof(Camera));
+			DragNDropObject sprite = new GameObject("Sprite").AddComponent<DragNDropObject>();
+
+			sprite.OnBeginDrag(null);
+			sprite.transform.position = new Vector3(3, 4, 0);
+			sprite.OnEndDrag(null);
+
+			Assert.Null(sprite.transform.parent);
+			Assert.Equal(new Vector3(3, 4, 0), sprite.transform.position);
+		}
+
 		// 16. XML save and load
 
 		public class Save
@@ -208,10 +225,12 @@ namespace Tests
 		}
 
 		[Fact]
-		public void XmlLoadOfMissingFileGivesNull()
+		public void XmlLoadOfMissingOrUnreadableFileGivesNull()
 		{
 			Game.Install();
 			Assert.Null(new XMLSerializator<Save>(null, "missing.xml").Deserialize());
+			System.IO.File.WriteAllText(Application.persistentDataPath + "/save.xml", "<Save><Coins>many</Coins></Save>");
+			Assert.Null(new XMLSerializator<Save>(null, "save.xml").Deserialize());
 		}
 
 		// 17. Counting value

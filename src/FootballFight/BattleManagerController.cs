@@ -347,6 +347,7 @@ namespace FootballFight
                             {
                                 player.Collisions.Remove(args.Target);
                             }
+                            player.Collisions.RemoveAll(p => p.State.GetType() == typeof(DeadState));
 
                             // An opponent still in contact is taken before walking to a distant
                             // one.
@@ -382,6 +383,7 @@ namespace FootballFight
                             {
                                 player.Collisions.Remove(args.Target);
                             }
+                            player.Collisions.RemoveAll(p => p.State.GetType() == typeof(DeadState));
 
                             if (player.Collisions.Count != 0)
                             {
@@ -416,18 +418,11 @@ namespace FootballFight
         /// </summary>
         public bool EnableVuvuzella(int index)
         {
-            // Only one boost is active at a time, and the previous one is undone before the new
-            // one is applied.
-            if (CurrentVuvuzella != null)
-            {
-                DisableVuvuzella();
-            }
-
             if (index == 0)
             {
                 TimeSpan ts = DateTime.Now.Subtract(StrengthLastUse);
-                // A refused call returns before the current boost would be replaced, but any
-                // active boost was already removed above.
+                // A refused call returns before the current boost is replaced, so that boost keeps
+                // running.
                 if (ts.TotalSeconds >= 5)
                 {
                     StrengthLastUse = DateTime.Now;
@@ -460,6 +455,13 @@ namespace FootballFight
                 {
                     return false;
                 }
+            }
+
+            // Only one boost is active at a time, and the previous one is undone before the new
+            // one is applied.
+            if (CurrentVuvuzella != null)
+            {
+                DisableVuvuzella();
             }
 
             if (index == 0)
@@ -559,7 +561,7 @@ namespace FootballFight
             for (int i = 0; i < BattleModel.MyTeam.Count; i++)
             {
                 StopMovement(BattleModel.MyTeam[i]);
-                StopMovement(BattleModel.MyTeam[i]);
+                StopMovement(BattleModel.EnemyTeam[i]);
             }
 
             BattleModel.FinishGame();

@@ -155,9 +155,11 @@ namespace FootballFight
             GetComponent<BoxCollider2D>().enabled = false;
             GetComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Static;
 
-            // Cancels the pending tween so nothing runs on the fallen fighter.
+            // Cancels the pending tween and the delayed switch back to attacking, so nothing runs
+            // on the fallen fighter.
             if (WaitTween != null)
                 LeanTween.cancel(WaitTween.id);
+            CancelInvoke("SetAnimator");
 
             HealthBar.gameObject.SetActive(false);
 

@@ -68,6 +68,11 @@ namespace SpaceLaunch
             NoAdProove();
         }
 
+        void OnDestroy()
+        {
+            AdConfigurator.NoAdsProove -= OnNoAdProove;
+        }
+
         void OnNoAdProove(object sender, NoAdsProoveEventArgs e)
         {
             NoAdProove();

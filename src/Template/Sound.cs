@@ -213,7 +213,7 @@ namespace Template
 		{
 			// Uses MyClassName so that a sound registered under another bucket is removed from
 			// that same bucket.
-			if (Sounds[MyClassName()].ContainsKey(this.gameObject.name))
+			if (Sounds[MyClassName()].ContainsKey(this.gameObject.name) && Sounds[MyClassName()][this.gameObject.name] == this)
 				Sounds[MyClassName()].Remove(this.gameObject.name);
 		}
 	}

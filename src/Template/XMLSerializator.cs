@@ -60,7 +60,7 @@ namespace Template
 				readerSettings.XmlResolver = null;
 				settings = (T)formatter.Deserialize(XmlReader.Create(fs, readerSettings));
 			}
-			catch (System.Runtime.Serialization.SerializationException e)
+			catch (System.InvalidOperationException e)
 			{
 				Utils.PrintErrorMessage("Failed to deserialize. Reason: " + e.Message);
 			}
