@@ -39,7 +39,7 @@ namespace FootballFight
 
             // Each horn boost lasts as long as this coroutine, after which HandleCoroutineEnd
             // removes it.
-            CoroutineManager.CoroutineDuration = 10;
+            CoroutineManager.CoroutineDuration = Vuvuzella.Duration;
 
             // Indexes MyTeam with the enemy count, so a MyTeam shorter than EnemyTeam throws here.
             for (int i = 0; i < BattleModel.EnemyTeam.Count; i++)
@@ -423,7 +423,7 @@ namespace FootballFight
                 TimeSpan ts = DateTime.Now.Subtract(StrengthLastUse);
                 // A refused call returns before the current boost is replaced, so that boost keeps
                 // running.
-                if (ts.TotalSeconds >= 5)
+                if (ts.TotalSeconds >= Vuvuzella.Cooldown)
                 {
                     StrengthLastUse = DateTime.Now;
                 }
@@ -435,7 +435,7 @@ namespace FootballFight
             else if (index == 1)
             {
                 TimeSpan ts = DateTime.Now.Subtract(StaminaLastUse);
-                if (ts.TotalSeconds >= 5)
+                if (ts.TotalSeconds >= Vuvuzella.Cooldown)
                 {
                     StaminaLastUse = DateTime.Now;
                 }
@@ -447,7 +447,7 @@ namespace FootballFight
             else if (index == 2)
             {
                 TimeSpan ts = DateTime.Now.Subtract(MoraleLastUse);
-                if (ts.TotalSeconds >= 5)
+                if (ts.TotalSeconds >= Vuvuzella.Cooldown)
                 {
                     MoraleLastUse = DateTime.Now;
                 }
@@ -474,7 +474,7 @@ namespace FootballFight
                     {
                         // For example, Damage of 20 becomes 25, and disabling divides by the same
                         // 1.25 factor.
-                        player.Damage *= 1.25f;
+                        player.Damage *= Vuvuzella.Boost;
                     }
                 }
             }
@@ -486,10 +486,10 @@ namespace FootballFight
                 {
                     if (player.State.GetType() != typeof(DeadState))
                     {
-                        player.MaxHealth *= 1.25f;
+                        player.MaxHealth *= Vuvuzella.Boost;
                         // Scaling both values keeps the health percentage unchanged, so 40 of 80
                         // becomes 50 of 100.
-                        player.CurrentHealth *= 1.25f;
+                        player.CurrentHealth *= Vuvuzella.Boost;
                     }
                 }
             }
@@ -502,7 +502,7 @@ namespace FootballFight
                     if (player.State.GetType() != typeof(DeadState))
                     {
                         // AttackSpeed is divided, and a lower value here reads as faster attacks.
-                        player.AttackSpeed /= 1.25f;
+                        player.AttackSpeed /= Vuvuzella.Boost;
                     }
                 }
             }
@@ -525,7 +525,7 @@ namespace FootballFight
                 {
                     if (player.State.GetType() != typeof(DeadState))
                     {
-                        player.Damage /= 1.25f;
+                        player.Damage /= Vuvuzella.Boost;
                     }
                 }
             }
@@ -535,8 +535,8 @@ namespace FootballFight
                 {
                     if (player.State.GetType() != typeof(DeadState))
                     {
-                        player.MaxHealth /= 1.25f;
-                        player.CurrentHealth /= 1.25f;
+                        player.MaxHealth /= Vuvuzella.Boost;
+                        player.CurrentHealth /= Vuvuzella.Boost;
                     }
                 }
             }
@@ -546,7 +546,7 @@ namespace FootballFight
                 {
                     if (player.State.GetType() != typeof(DeadState))
                     {
-                        player.AttackSpeed *= 1.25f;
+                        player.AttackSpeed *= Vuvuzella.Boost;
                     }
                 }
             }

@@ -99,12 +99,12 @@ namespace FootballFight
                     averageStamina += MyCurrentTeam.TeamPlayers[i].Stamina;
                     averageMorale += MyCurrentTeam.TeamPlayers[i].Morale;
                 }
-                // Sums are divided by 5, not by TeamPlayers.Count, so a roster of another size
-                // gives a skewed average; integer division truncates, e.g. strengths summing to 23
-                // give 4.
-                averageStrength = averageStrength / 5;
-                averageStamina = averageStamina / 5;
-                averageMorale = averageMorale / 5;
+                // Sums are divided by PlayersCount, not by TeamPlayers.Count, so a roster of another
+                // size gives a skewed average; integer division truncates, e.g. strengths summing to
+                // 23 give 4.
+                averageStrength = averageStrength / PlayersCount;
+                averageStamina = averageStamina / PlayersCount;
+                averageMorale = averageMorale / PlayersCount;
 
                 // One multiplier scales all three enemy stats together, so the enemy is between
                 // half and double the player's averages; e.g. average strength 4 times 1.5 gives
@@ -155,7 +155,7 @@ namespace FootballFight
                 var enemyPlayerView = enemyPlayer.GetComponent<Player>();
                 enemyPlayerView.HealthFill.color = new Color32(255, 69, 69, 255);
                 LoadOutfit(EnemyCurrentTeam.TeamPlayers[i], enemyPlayerView);
-                enemyPlayerView.DistributeLayers(0 + i * 10);
+                enemyPlayerView.DistributeLayers(i * 10);
                 // Enemy move speed copies the paired player's, so AssignMyPlayerPoints must run
                 // first.
                 AssignEnemyTeamPoints(enemyPlayerView, myPlayerView, new EnemyTeam());
@@ -182,19 +182,19 @@ namespace FootballFight
             StrengthVuvuzella.onClick.AddListener(() => { if (BattleController.EnableVuvuzella(0)) {
                     StrengthIcon.color = new Color32(90, 90, 90, 255);
                     StrengthVuvuzella.interactable = false;
-                    Invoke("EnableStrengthButton", 5.0f); } });
+                    Invoke("EnableStrengthButton", Vuvuzella.Cooldown); } });
             StaminaVuvuzella.onClick.AddListener(() => { if (BattleController.EnableVuvuzella(1))
                 {
                     StaminaIcon.color = new Color32(90, 90, 90, 255);
                     StaminaVuvuzella.interactable = false;
-                    Invoke("EnableStaminaButton", 5.0f);
+                    Invoke("EnableStaminaButton", Vuvuzella.Cooldown);
                 }
             });
             MoraleVuvuzella.onClick.AddListener(() => { if (BattleController.EnableVuvuzella(2))
                 {
                     MoraleIcon.color = new Color32(90, 90, 90, 255);
                     MoraleVuvuzella.interactable = false;
-                    Invoke("EnableMoraleButton", 5.0f);
+                    Invoke("EnableMoraleButton", Vuvuzella.Cooldown);
                 }
             });
         }
@@ -340,7 +340,7 @@ namespace FootballFight
             
             // Each fighter gets a block of 10 orders; more than 10 body parts would overlap the
             // next fighter.
-            for (int i = 0; i < AllPlayers.Count; i++) AllPlayers[i].DistributeLayers(0 + i * 10);
+            for (int i = 0; i < AllPlayers.Count; i++) AllPlayers[i].DistributeLayers(i * 10);
         }
     }
 }

@@ -24,7 +24,7 @@ namespace Template
 
         void Awake()
         {
-            Utils.PrintSimpleMessage("подписка", 17);
+            Utils.PrintSimpleMessage("подписка", Utils.LogEvent);
             AMEvents.Ad.CrossClicked += MyCrossClickedHandler;
             AMEvents.Ad.FinishDisableAd += FinishDisableAdHandler;
 
@@ -64,14 +64,14 @@ namespace Template
 
         void OnDestroy()
         {
-            Utils.PrintSimpleMessage("отписка", 17);
+            Utils.PrintSimpleMessage("отписка", Utils.LogEvent);
             AMEvents.Ad.CrossClicked -= MyCrossClickedHandler;
             AMEvents.Ad.FinishDisableAd -= FinishDisableAdHandler;
         }
 
         public static void ShowAdStatic()
         {
-            Utils.PrintSimpleMessage("show ad", 16);
+            Utils.PrintSimpleMessage("show ad", Utils.ImportantEvent);
             AMEvents.Ad.Interstitial.Show();
         }
 

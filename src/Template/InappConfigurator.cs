@@ -46,7 +46,7 @@ namespace Template
             }
             else
             {
-                Utils.PrintWarningMessage("У вас нет кнопки магазина", 15);
+                Utils.PrintWarningMessage("У вас нет кнопки магазина", Utils.PanelWarning);
             }
 
             //Слушаем
@@ -96,7 +96,7 @@ namespace Template
 
         void OnConsumblePurchase(object sender, PurchaseCompleteEventArgs e)
         {
-            Utils.PrintSimpleMessage("Consumable Product #" + e.Index + " added!", 16);
+            Utils.PrintSimpleMessage("Consumable Product #" + e.Index + " added!", Utils.ImportantEvent);
 
             if (e.Index == 0)//Конкретно для проекта
             {
