@@ -75,7 +75,6 @@ public class DragNDropObject : MonoBehaviour, IBeginDragHandler, IDragHandler, I
             tempV3.z /= transform.parent.lossyScale.z;
 
 			transform.localScale = tempV3;
-        } else {
         }
 
         if (group) {

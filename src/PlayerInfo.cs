@@ -39,7 +39,7 @@ public class PlayerInfo
         get
         {
             // Morale 1 gives 2.5 / 1.05 ≈ 2.38 seconds between attacks.
-            return 2.5f / (((100 + Morale * 5) * 0.01f));
+            return 2.5f / ((100 + Morale * 5) * 0.01f);
         }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using Template;
 using UnityEngine;
 
@@ -95,7 +96,7 @@ namespace FootballFight
             }
 
             Debug.LogWarning("Unknown team player query");
-            throw new System.ArgumentException();
+            throw new ArgumentException();
         }
 
         //get alive enemy player with the lowest health, finish the game if there is none
@@ -126,7 +127,7 @@ namespace FootballFight
         /// Dead players are not skipped, so the nearest target may already be dead. An empty list
         /// leaves the index at int.MaxValue and the lookup throws.
         /// </summary>
-        private Player FindNearestPoint(Vector2 firstPoint, System.Collections.Generic.List<Player> enemies)
+        private Player FindNearestPoint(Vector2 firstPoint, List<Player> enemies)
         {
             float minDistance = float.MaxValue;
             int pointIndex = int.MaxValue;
@@ -147,7 +148,7 @@ namespace FootballFight
         /// Picks the living opponent with the lowest HealthPercentage; on a tie the first in list
         /// order wins.
         /// </summary>
-        private Player FindHealthPriorityPoint(System.Collections.Generic.List<Player> enemies)
+        private Player FindHealthPriorityPoint(List<Player> enemies)
         {
             float minHealth = float.MaxValue;
             int pointIndex = int.MaxValue;

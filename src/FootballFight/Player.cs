@@ -3,14 +3,13 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Anima2D;
-using FootballFight;
 
 
 namespace FootballFight
 {
     public class Player : MonoBehaviour
     {
-        [UnityEngine.SerializeField]
+        [SerializeField]
         private Player target;
 
         public SpriteRenderer HealthFill;

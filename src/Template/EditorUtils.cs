@@ -22,7 +22,6 @@ namespace Template
         static EditorUtils()
         {
             panelEffects = new Dictionary<string, PanelEffect>();
-            panelEffects = new Dictionary<string, PanelEffect>();
             // Each key is the text of the constructor call, so a key must match its string
             // exactly.
             panelEffects.Add("None", new NonePanelEffect(() => { }));

@@ -45,8 +45,7 @@ namespace Template
 		public static void TouchScroll(Scrollbar Scroll, float value)
 		{
 			// Invokes the listeners directly without moving the scrollbar value.
-			Scrollbar.ScrollEvent onValueChanged = Scroll.onValueChanged;
-			onValueChanged.Invoke(value);
+			Scroll.onValueChanged.Invoke(value);
 		}
 
 
