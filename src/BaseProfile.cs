@@ -26,11 +26,11 @@ public class BaseProfile
         // returns false until the setter stores true again.
         get
         {
-            bool temp = (PlayerPrefs.GetInt("firstLaunch", 1) == 1 ? true : false);
+            bool isFirstLaunch = (PlayerPrefs.GetInt("firstLaunch", 1) == 1 ? true : false);
 
-            if (temp) PlayerPrefs.SetInt("firstLaunch", 0);
+            if (isFirstLaunch) PlayerPrefs.SetInt("firstLaunch", 0);
 
-            return temp;
+            return isFirstLaunch;
         }
         set { PlayerPrefs.SetInt("firstLaunch", (value == true ? 1 : 0)); Save(); }
     }

@@ -44,7 +44,7 @@ public class PlayerStatsShop : MonoBehaviour
 
     void Start ()
     {
-        UploadMoneyFields();
+        UpdateMoneyFields();
 
         // Each button first charges the price for the current level, then raises the level,
         // refreshes the labels and raises OnPlayerInfoChange so the team file is rewritten. The
@@ -56,7 +56,7 @@ public class PlayerStatsShop : MonoBehaviour
                             if (BuyStat(CurrentPlayerInfo.Strength))
                             {
                                 CurrentPlayerInfo.Strength++;
-                                UploadStatFields();
+                                UpdateStatFields();
                                 OnPlayerInfoChange(this, new EventArgs());
                             }
                         }
@@ -69,7 +69,7 @@ public class PlayerStatsShop : MonoBehaviour
                         if (BuyStat(CurrentPlayerInfo.Stamina))
                         {
                             CurrentPlayerInfo.Stamina++;
-                            UploadStatFields();
+                            UpdateStatFields();
                             OnPlayerInfoChange(this, new EventArgs());
                         }
                     }
@@ -82,7 +82,7 @@ public class PlayerStatsShop : MonoBehaviour
                             if (BuyStat(CurrentPlayerInfo.Morale))
                             {
                                 CurrentPlayerInfo.Morale++;
-                                UploadStatFields();
+                                UpdateStatFields();
                                 OnPlayerInfoChange(this, new EventArgs());
                             }
                         }
@@ -93,7 +93,7 @@ public class PlayerStatsShop : MonoBehaviour
     /// <summary>
     /// Both money labels show the same balance and are refreshed together after every purchase.
     /// </summary>
-    private void UploadMoneyFields ()
+    private void UpdateMoneyFields ()
     {
         TeamScreenMoney.text = BaseProfile.instance.Money.ToString();
         PlayerScreenMoney.text = BaseProfile.instance.Money.ToString();
@@ -102,10 +102,10 @@ public class PlayerStatsShop : MonoBehaviour
     public void ChangePlayer (PlayerInfo newPlayerInfo)
     {
         CurrentPlayerInfo = newPlayerInfo;
-        UploadStatFields();
+        UpdateStatFields();
     }
 
-    private void UploadStatFields ()
+    private void UpdateStatFields ()
     {
         StrengthCount.text = CurrentPlayerInfo.Strength.ToString();
         Damage.text = (Localization.GetText("damage")+" "+CurrentPlayerInfo.Damage).ToUpper();
@@ -146,7 +146,7 @@ public class PlayerStatsShop : MonoBehaviour
             return false;
         }
         BaseProfile.instance.Money -= CalculateStatPrice(StatCount);
-        UploadMoneyFields();
+        UpdateMoneyFields();
         return true;
     }
 

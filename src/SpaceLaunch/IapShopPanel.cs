@@ -52,8 +52,8 @@ namespace SpaceLaunch
                 }
                 for (int i = 0; i < NonConsumbleInapps.Length; i++)
                 {
-                    Product consumableProduct = shop.GetNonConsumableData(i);
-                    NonConsumbleInapps[i].transform.GetChild(0).GetComponent<Text>().text = FixPriceString(consumableProduct.metadata.localizedPriceString);
+                    Product nonConsumableProduct = shop.GetNonConsumableData(i);
+                    NonConsumbleInapps[i].transform.GetChild(0).GetComponent<Text>().text = FixPriceString(nonConsumableProduct.metadata.localizedPriceString);
                 }
             }
             catch

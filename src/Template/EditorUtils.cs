@@ -31,11 +31,11 @@ namespace Template
             panelEffects.Add("FadeToAlpha(0.5f, () => { })", new FadeToAlpha(0.5f, () => { }));
         }
 
-        public static PanelEffect GetPanelEffectByKey(string index)
+        public static PanelEffect GetPanelEffectByKey(string key)
         {
             // Returns a clone so that each panel gets its own effect instance; an unknown key
             // throws KeyNotFoundException.
-            return panelEffects[index].Clone();
+            return panelEffects[key].Clone();
         }
     }
 }

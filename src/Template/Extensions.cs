@@ -5,23 +5,23 @@ namespace Template
 {
 	public static class Extensions
 	{
-		public static IEnumerator FadeInAsync(this CanvasGroup temp)
+		public static IEnumerator FadeInAsync(this CanvasGroup canvasGroup)
 		{
-			while (temp.alpha < 1)
+			while (canvasGroup.alpha < 1)
 			{
 				yield return null;
 				// A step of 1 reaches the limit on the first frame after the yield, so this is a
 				// one-frame switch rather than a gradual fade.
-				temp.alpha += 1;
+				canvasGroup.alpha += 1;
 			}
 		}
 
-		public static IEnumerator FadeOutAsync(this CanvasGroup temp)
+		public static IEnumerator FadeOutAsync(this CanvasGroup canvasGroup)
 		{
-			while (temp.alpha > 0)
+			while (canvasGroup.alpha > 0)
 			{
 				yield return null;
-				temp.alpha -= 1;
+				canvasGroup.alpha -= 1;
 			}
 		}
 	}
