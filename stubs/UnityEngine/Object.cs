@@ -70,8 +70,7 @@ namespace UnityEngine
 
 		public static T[] FindObjectsOfType<T>() where T : Object
 		{
-			return Engine.SceneObjects().Where(go => go.activeInHierarchy)
-				.SelectMany(go => go.Components).OfType<T>().ToArray();
+			return Engine.ActiveComponents().OfType<T>().ToArray();
 		}
 	}
 
